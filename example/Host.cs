@@ -11,12 +11,14 @@ public class Host
 {
     readonly string scene;
     readonly string url;
+    readonly bool vr;
     CharacterController speler;
 
-    public Host(string scene, string url)
+    public Host(string scene, string url, bool vr)
     {
         this.scene = scene;
         this.url = url;
+        this.vr = vr;
         Engine.Reset();
         Engine.LevelBuilder = Build;
         Build(0);
@@ -29,6 +31,8 @@ public class Host
         speler.isGrounded = true;
         if (scene == "museum")
             Museum();
+        else
+            Webmuseum();
     }
 
     void Museum()
@@ -55,6 +59,54 @@ public class Host
         GameObject zone = Make("Trigger", null);
         zone.AddComponent<BoxCollider>().isTrigger = true;
         zone.AddComponent<testje>();
+    }
+
+    void Webmuseum()
+    {
+        GameObject holder = Make("Webmuseum", null);
+        webmuseum w = holder.AddComponent<webmuseum>();
+        w.VRmode = vr;
+        w.domeinURL = url + "data/";
+        w.doek = Prefab("Doek", null);
+        w.lijst = Prefab("lijst", "lijst");
+        w.lijst2 = Prefab("lijst2", "lijst2");
+        w.alleWerken = Make("AlleWerken", null);
+        w.alleLijsten = Make("AlleLijsten", null);
+        w.legenda = Art("legenda");
+        w.zandloper = Art("zandloper");
+        w.menuLogo = Art("menuLogo");
+        w.Sluiten = Art("Sluiten");
+        w.VlagUK = Art("VlagUK");
+        w.VlagNL = Art("VlagNL");
+        w.HelpPaginaL = Page("HelpPaginaL");
+        w.HelpPaginaR = Page("HelpPaginaR");
+        w.DownloadPaginaL = Page("DownloadPaginaL");
+        w.DownloadPaginaR = Page("DownloadPaginaR");
+        w.geluidBron = holder.AddComponent<AudioSource>();
+        w.hamerTik = new AudioClip { name = "hamerTik" };
+        w.bladerGeluid = new AudioClip { name = "bladerGeluid" };
+        w.VRmenu = Text("VRmenu");
+        w.VRstatus = Text("VRstatus");
+        w.OVRCameraController = Make("OVRCameraController", null).transform;
+        foreach (string gids in new[] { "GidsL", "GidsR" })
+        {
+            GameObject pagina = Make(gids, null);
+            pagina.AddComponent<Renderer>().material = gids == "GidsL" ? w.HelpPaginaL : w.HelpPaginaR;
+            pagina.AddComponent<AudioSource>().clip = w.bladerGeluid;
+        }
+    }
+
+    static GameObject Text(string name)
+    {
+        GameObject g = Make(name, null);
+        g.AddComponent<Renderer>();
+        g.AddComponent<TextMesh>();
+        return g;
+    }
+
+    static Material Page(string name)
+    {
+        return new Material { name = name, mainTexture = Art(name) };
     }
 
     // A scene object, with a renderer showing the placeholder texture where one is named.

@@ -34,7 +34,7 @@ public class webmuseum : MonoBehaviour
     public int gekozenKunstwerk = -1;
     public bool downLoad = false;
 
-    private string domeinURL = "http://virtualgallery.example/data/";
+    public string domeinURL = "http://virtualgallery.example/data/";
     public Texture2D afbeelding;
     public Texture2D legenda;
     public Texture2D zandloper;

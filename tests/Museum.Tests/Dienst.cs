@@ -26,12 +26,17 @@ static class Dienst
     // A fresh start of the program: the scripts' static state as it is when the program starts.
     public static Host Scene(string name, params string[] commands)
     {
+        return Scene(name, false, commands);
+    }
+
+    public static Host Scene(string name, bool vr, params string[] commands)
+    {
         museum.menu = 1;
         webmuseum.menu = 1;
         webmuseum.bekekenKunstwerk = 0;
         Log.Clear();
         Engine.Log = Log.Add;
-        Host host = new Host(name, Url);
+        Host host = new Host(name, Url, vr);
         Run(host, commands);
         return host;
     }
