@@ -88,6 +88,11 @@ public class Host
         w.VRmenu = Text("VRmenu");
         w.VRstatus = Text("VRstatus");
         w.OVRCameraController = Make("OVRCameraController", null).transform;
+        if (vr)
+        {
+            w.OVRCameraController.gameObject.AddComponent<OVRManager>();
+            w.OVRCameraController.gameObject.AddComponent<fadeInOut>();
+        }
         foreach (string gids in new[] { "GidsL", "GidsR" })
         {
             GameObject pagina = Make(gids, null);

@@ -121,7 +121,7 @@ public class webmuseum : MonoBehaviour
         if (VRmode)
         {
             webmuseum.menu = 0;
-            toonMenu(1);
+            toonMenu(0);
         }
 
         yield return StartCoroutine(GetWWWData(domeinURL + "datasets.php"));
