@@ -41,14 +41,6 @@ namespace UnityEngine
         public static void Scroll(float amount) { scroll = amount; }
         public static void Click(string caption) { click = caption; }
 
-        // A prefab or other asset: an object outside the scene, that Find does not see.
-        public static GameObject Asset(string name)
-        {
-            GameObject asset = new GameObject(name);
-            Scene.Remove(asset);
-            return asset;
-        }
-
         // True while a level waits to load, a behaviour waits for its Start or a coroutine for a download.
         public static bool Busy
         {

@@ -52,6 +52,11 @@ static class Dienst
         return GameObject.Find(name).renderer.material;
     }
 
+    public static void AssertVector(float x, float y, float z, Vector3 actual)
+    {
+        Assert.Equal(new[] { x, y, z }, new[] { actual.x, actual.y, actual.z }, (a, b) => System.Math.Abs(a - b) < 0.001f);
+    }
+
     public static int Active(string name)
     {
         return Engine.Scene.Count(g => g.activeSelf && g.name == name);

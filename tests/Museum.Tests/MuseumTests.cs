@@ -7,11 +7,6 @@ public class MuseumTests
 {
     static readonly Color grijs = new Color(0.7f, 0.7f, 0.7f, 1f);
 
-    static void AssertVector(float x, float y, float z, Vector3 actual)
-    {
-        Assert.Equal(new[] { x, y, z }, new[] { actual.x, actual.y, actual.z }, (a, b) => System.Math.Abs(a - b) < 0.001f);
-    }
-
     [Fact]
     public void OpeningHangsTheDefaultSelectionWallByWall()
     {
@@ -25,13 +20,13 @@ public class MuseumTests
         Assert.EndsWith("/img/bol_regenten_k.png", Dienst.Material("1").mainTexture.name);
         Assert.EndsWith("width=300&height=300&value=bol_ruyter_k.png", Dienst.Material("5").mainTexture.name);
         Transform eerste = GameObject.Find("1").transform;
-        AssertVector(-11.975f, 1.5f, 3.99f, eerste.position);
-        AssertVector(0f, 180f, 0f, eerste.rotation.eulerAngles);
-        AssertVector(3.05f, 2.24f, 1f, eerste.localScale);
-        AssertVector(0.915f, 1.18f, 1f, GameObject.Find("2").transform.localScale);
+        Dienst.AssertVector(-11.975f, 1.5f, 3.99f, eerste.position);
+        Dienst.AssertVector(0f, 180f, 0f, eerste.rotation.eulerAngles);
+        Dienst.AssertVector(3.05f, 2.24f, 1f, eerste.localScale);
+        Dienst.AssertVector(0.915f, 1.18f, 1f, GameObject.Find("2").transform.localScale);
         // The fourth still fits the first wall, the fifth goes on to the next wall with room.
-        AssertVector(-6.015f, 1.5f, 3.99f, GameObject.Find("4").transform.position);
-        AssertVector(-1.02f, 1.5f, 3.99f, GameObject.Find("5").transform.position);
+        Dienst.AssertVector(-6.015f, 1.5f, 3.99f, GameObject.Find("4").transform.position);
+        Dienst.AssertVector(-1.02f, 1.5f, 3.99f, GameObject.Find("5").transform.position);
     }
 
     [Fact]
@@ -74,10 +69,10 @@ public class MuseumTests
         Dienst.Run(host, "click Suriname", "wait");
         Assert.Equal(3, Dienst.Active("lijst2(Clone)"));
         Assert.Equal(0, Dienst.Active("lijst(Clone)"));
-        AssertVector(0.6f, 0.45f, 1f, GameObject.Find("1").transform.localScale);
-        AssertVector(0.45f, 0.6f, 1f, GameObject.Find("2").transform.localScale);
-        AssertVector(0.6f, 0.45f, 1f, GameObject.Find("lijst2(Clone)").transform.localScale);
-        AssertVector(-13.41f, 1.4f, 3.99f, GameObject.Find("1").transform.position);
+        Dienst.AssertVector(0.6f, 0.45f, 1f, GameObject.Find("1").transform.localScale);
+        Dienst.AssertVector(0.45f, 0.6f, 1f, GameObject.Find("2").transform.localScale);
+        Dienst.AssertVector(0.6f, 0.45f, 1f, GameObject.Find("lijst2(Clone)").transform.localScale);
+        Dienst.AssertVector(-13.41f, 1.4f, 3.99f, GameObject.Find("1").transform.position);
     }
 
     [Fact]

@@ -5,11 +5,6 @@ using Xunit;
 // The desktop webmuseum (jobs W1 to W8), started as the example host starts it, on the service's data.
 public class WebmuseumTests
 {
-    static void AssertVector(float x, float y, float z, Vector3 actual)
-    {
-        Assert.Equal(new[] { x, y, z }, new[] { actual.x, actual.y, actual.z }, (a, b) => System.Math.Abs(a - b) < 0.001f);
-    }
-
     static string Image(string canvas)
     {
         return Dienst.Material(canvas).mainTexture.name.Substring(Dienst.Url.Length);
@@ -27,9 +22,9 @@ public class WebmuseumTests
         Assert.Equal("img/vm_molen_k.png", Image("4"));
         // Field 9: lijst for the first, lijst2 for the third, none for the fourth.
         Assert.Equal(2, GameObject.Find("AlleLijsten").transform.childCount);
-        AssertVector(-13.19f, 1.5f, 3.99f, GameObject.Find("lijst(Clone)").transform.position);
-        AssertVector(-11.48f, 1.5f, 3.99f, GameObject.Find("lijst2(Clone)").transform.position);
-        AssertVector(1.8f, 1.2f, 1f, GameObject.Find("3").transform.localScale);
+        Dienst.AssertVector(-13.19f, 1.5f, 3.99f, GameObject.Find("lijst(Clone)").transform.position);
+        Dienst.AssertVector(-11.48f, 1.5f, 3.99f, GameObject.Find("lijst2(Clone)").transform.position);
+        Dienst.AssertVector(1.8f, 1.2f, 1f, GameObject.Find("3").transform.localScale);
         Assert.NotNull(GameObject.Find("1").GetComponent<klik>());
     }
 
@@ -70,9 +65,9 @@ public class WebmuseumTests
     {
         Host host = Dienst.Scene("webmuseum", "wait", "click Photos", "click War", "wait");
         Assert.Equal(3, Dienst.Active("lijst2(Clone)"));
-        AssertVector(0.6f, 0.45f, 1f, GameObject.Find("1").transform.localScale);
-        AssertVector(0.45f, 0.6f, 1f, GameObject.Find("2").transform.localScale);
-        AssertVector(-13.38f, 1.4f, 3.99f, GameObject.Find("1").transform.position);
+        Dienst.AssertVector(0.6f, 0.45f, 1f, GameObject.Find("1").transform.localScale);
+        Dienst.AssertVector(0.45f, 0.6f, 1f, GameObject.Find("2").transform.localScale);
+        Dienst.AssertVector(-13.38f, 1.4f, 3.99f, GameObject.Find("1").transform.position);
     }
 
     [Fact]
@@ -93,9 +88,9 @@ public class WebmuseumTests
         Dienst.Run(host, "click Dungeon", "wait");
         Assert.Equal(1, Application.loadedLevel);
         Transform eerste = GameObject.Find("1").transform;
-        AssertVector(-9.34f, 0.1f, 1.75f, eerste.position);
-        AssertVector(-1.5f, 180f, 0f, eerste.rotation.eulerAngles);
-        AssertVector(-7.78f, 0.1f, 1.75f, GameObject.Find("3").transform.position);
+        Dienst.AssertVector(-9.34f, 0.1f, 1.75f, eerste.position);
+        Dienst.AssertVector(-1.5f, 180f, 0f, eerste.rotation.eulerAngles);
+        Dienst.AssertVector(-7.78f, 0.1f, 1.75f, GameObject.Find("3").transform.position);
     }
 
     [Fact]
