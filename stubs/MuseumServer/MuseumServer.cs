@@ -17,9 +17,14 @@ public static class MuseumServer
         .Where(line => line != string.Empty && !line.StartsWith("#")).Select(line => line.Split('|')).ToArray();
 
     // A work: set, group, title, maker, height, width, small image, large image, date, text id, frame.
+    static IEnumerable<string[]> Works(Func<int, bool> inSet)
+    {
+        return data.Where(r => r[0] == "werk" && inSet(int.Parse(r[1]))).Select(r => r.Skip(1).ToArray());
+    }
+
     static IEnumerable<string[]> Works(Func<int, bool> inSet, int group)
     {
-        return data.Where(r => r[0] == "werk" && inSet(int.Parse(r[1])) && r[2] == group.ToString()).Select(r => r.Skip(1).ToArray());
+        return Works(inSet).Where(w => w[1] == group.ToString());
     }
 
     public static void Main(string[] args)
@@ -103,16 +108,16 @@ public static class MuseumServer
 
     static string Page(Func<int, bool> inSet, string textId)
     {
-        return data.Any(r => r[0] == "werk" && inSet(int.Parse(r[1])) && r[10] == textId) ? "tekst.png" : null;
+        return Works(inSet).Any(w => w[9] == textId) ? "tekst.png" : null;
     }
 
     // A work's image: a blank portrait or landscape placeholder, by the work's height and width.
     static string Image(string name)
     {
-        string[] work = data.FirstOrDefault(r => r[0] == "werk" && (r[7] == name || r[8] == name));
+        string[] work = Works(set => true).FirstOrDefault(w => w[6] == name || w[7] == name);
         if (work == null)
             return null;
-        return Size(work[5]) > Size(work[6]) ? "staand.png" : "liggend.png";
+        return Size(work[4]) > Size(work[5]) ? "staand.png" : "liggend.png";
     }
 
     static double Size(string centimetres)
