@@ -258,9 +258,11 @@ public class museum : MonoBehaviour
                     fotoURL = adamURL + werken[basis + 5].ToString();
                 WWW photoRequest = new WWW(fotoURL);
                 yield return photoRequest;
+                Texture2D beeld = photoRequest.textureNonReadable;
+                photoRequest.Dispose();
                 if (tekstInstantie == "3")
                 {
-                    werkFactor = UnityBuiltins.parseFloat(photoRequest.textureNonReadable.height) / UnityBuiltins.parseFloat(photoRequest.textureNonReadable.width);
+                    werkFactor = UnityBuiltins.parseFloat(beeld.height) / UnityBuiltins.parseFloat(beeld.width);
                     if (werkFactor <= 1)
                     {
                         werken[basis + 3] = schermFactor * werkFactor;
@@ -274,7 +276,7 @@ public class museum : MonoBehaviour
                     breedteWerk = UnityBuiltins.parseFloat(werken[basis + 3].ToString()) / 100f;
                     hoogteWerk = UnityBuiltins.parseFloat(werken[basis + 4].ToString()) / 100f;
                 }
-                alleTextures[teller].renderer.material.mainTexture = photoRequest.textureNonReadable;
+                alleTextures[teller].renderer.material.mainTexture = beeld;
                 alleTextures[teller].transform.Rotate((float)draaiing, (float)draaiing2, (float)0);
                 Vector3 schaal = alleTextures[teller].transform.localScale;
                 schaal.y = breedteWerk;
@@ -324,6 +326,8 @@ public class museum : MonoBehaviour
     {
         for (int a = 0; a < maximum; a++)
         {
+            if (alleTextures[a].activeSelf)
+                UnityEngine.Object.Destroy(alleTextures[a].renderer.material.mainTexture);
             alleTextures[a].SetActive(false);
             UnityEngine.Object.Destroy(alleTextures[a].renderer.material);
             alleLijsten[a].SetActive(false);
@@ -490,6 +494,8 @@ public class museum : MonoBehaviour
 
     public IEnumerator ToonWerk(object werk)
     {
+        if (afbeelding != zandloper)
+            UnityEngine.Object.Destroy(afbeelding);
         afbeelding = zandloper;
         int offset = (Convert.ToInt32(werk) - 1) * velden;
         float werkFactor = UnityBuiltins.parseFloat((werken[offset + 3]).ToString().Replace(",", ".")) / UnityBuiltins.parseFloat((werken[offset + 4]).ToString().Replace(",", "."));

@@ -315,10 +315,11 @@ public class webmuseum : MonoBehaviour
 
             WWW www = new WWW(fotoURL);
             yield return www;
+            Texture2D beeld = www.texture;
 
             if (aSoort == "3")
             {
-                float factor = Convert.ToSingle(www.texture.height) / Convert.ToSingle(www.texture.width);
+                float factor = Convert.ToSingle(beeld.height) / Convert.ToSingle(beeld.width);
                 if (factor > 1)
                 {
                     werken[aan + 3] = maxLimit;
@@ -334,7 +335,7 @@ public class webmuseum : MonoBehaviour
                 werkBreedte = Convert.ToSingle(werken[aan + 4].ToString()) / 100f;
             }
 
-            doek2.renderer.material.mainTexture = www.texture;
+            doek2.renderer.material.mainTexture = beeld;
             doek2.transform.Rotate(kantel, hoek, 0);
             doek2.transform.localScale = new Vector3(doek2.transform.localScale.x, werkHoogte, doek2.transform.localScale.z);
             doek2.transform.localScale = new Vector3(werkBreedte, doek2.transform.localScale.y, doek2.transform.localScale.z);
@@ -358,7 +359,7 @@ public class webmuseum : MonoBehaviour
             }
             geluidBron.PlayOneShot(hamerTik, 1f);
             muurRuimte[muurSelectie] = muurRuimte[muurSelectie] - (werkBreedte + tussenRuimte);
-            Destroy(www.texture);
+            www.Dispose();
             www = null;
         }
 
@@ -372,7 +373,10 @@ public class webmuseum : MonoBehaviour
 
         int aantal = alleWerken.transform.childCount - 1;
         for (int a = aantal; a >= 0; a--)
+        {
+            Destroy(alleWerken.transform.GetChild(a).renderer.material.mainTexture);
             Destroy(alleWerken.transform.GetChild(a).gameObject);
+        }
         aantal = alleLijsten.transform.childCount - 1;
         for (int a = aantal; a >= 0; a--)
             Destroy(alleLijsten.transform.GetChild(a).gameObject);
@@ -635,6 +639,8 @@ public class webmuseum : MonoBehaviour
 
     public IEnumerator ToonWerk(object werk)
     {
+        if (afbeelding != zandloper)
+            Destroy(afbeelding);
         afbeelding = zandloper;
         int offset = (Convert.ToInt32(werk) - 1) * velden;
         float werkFactor = (float)(Convert.ToDouble(werken[offset + 3].ToString().Replace(",", "."), CultureInfo.InvariantCulture)) / (float)(Convert.ToDouble(werken[offset + 4].ToString().Replace(",", "."), CultureInfo.InvariantCulture));
@@ -668,7 +674,7 @@ public class webmuseum : MonoBehaviour
         yield return www;	// Wacht tot de download klaar is...
 
         afbeelding = www.texture;
-        Destroy(www.texture);
+        www.Dispose();
         www = null;
     }
 

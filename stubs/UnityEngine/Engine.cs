@@ -11,6 +11,7 @@ namespace UnityEngine
     {
         public static readonly List<GameObject> Scene = new List<GameObject>();
         public static readonly List<string> Shown = new List<string>();
+        public static readonly List<Texture> Textures = new List<Texture>();  // made and not yet destroyed
         public static Action<int> LevelBuilder;
         public static Action<string> Log = Console.WriteLine;
         public static bool Quit;
@@ -29,6 +30,7 @@ namespace UnityEngine
             Scene.Clear();
             coroutines.Clear();
             destroyed.Clear();
+            Textures.Clear();
             ClearInput();
             levelToLoad = null;
             Quit = false;

@@ -36,9 +36,12 @@ namespace UnityEngine
             return copy;
         }
 
-        // A GameObject leaves the scene and its parent at the end of the frame; other objects need no freeing here.
+        // A GameObject leaves the scene and its parent at the end of the frame, a texture is freed at once;
+        // other objects need no freeing here.
         public static void Destroy(Object obj)
         {
+            if (obj is Texture t)
+                Engine.Textures.Remove(t);
             if (obj is GameObject g && !Engine.destroyed.Contains(g))
                 Engine.destroyed.Add(g);
         }
@@ -309,6 +312,7 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
+            Engine.Textures.Add(this);
         }
     }
 }

@@ -7,11 +7,11 @@ using StbImageSharp;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         readonly string url;
-        readonly Task<byte[]> download;
+        Task<byte[]> download;
 
         public WWW(string url)
         {
@@ -56,5 +56,8 @@ namespace UnityEngine
         }
 
         public Texture2D textureNonReadable { get { return texture; } }
+
+        // Lets the download go; the WWW can't be read after this.
+        public void Dispose() { download = null; }
     }
 }

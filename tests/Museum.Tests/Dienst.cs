@@ -57,6 +57,12 @@ static class Dienst
         Assert.Equal(new[] { x, y, z }, new[] { actual.x, actual.y, actual.z }, (a, b) => System.Math.Abs(a - b) < 0.001f);
     }
 
+    // The downloaded textures not yet destroyed.
+    public static int Downloads()
+    {
+        return Engine.Textures.Count(t => t.name.StartsWith("http"));
+    }
+
     public static int Active(string name)
     {
         return Engine.Scene.Count(g => g.activeSelf && g.name == name);

@@ -59,6 +59,7 @@ public class MuseumTests
         Assert.EndsWith("value=rembrandt_deijman_k.png", Dienst.Material("4").mainTexture.name);
         Assert.Null(GameObject.Find("5"));
         Assert.Equal(4, Dienst.Active("lijst(Clone)"));
+        Assert.Equal(4, Dienst.Downloads());
     }
 
     [Fact]
@@ -73,6 +74,7 @@ public class MuseumTests
         Dienst.AssertVector(0.45f, 0.6f, 1f, GameObject.Find("2").transform.localScale);
         Dienst.AssertVector(0.6f, 0.45f, 1f, GameObject.Find("lijst2(Clone)").transform.localScale);
         Dienst.AssertVector(-13.41f, 1.4f, 3.99f, GameObject.Find("1").transform.position);
+        Assert.Equal(3, Dienst.Downloads());
     }
 
     [Fact]
@@ -98,6 +100,9 @@ public class MuseumTests
         Dienst.Run(host, "click OK");
         Assert.Equal(0, museum.menu);
         Assert.Equal(new Color(0.4f, 0.4f, 0.4f, 1f), RenderSettings.ambientLight);
+        // A new zoom frees the last one's image: five hung works and one zoom.
+        Dienst.Run(host, "touch 3", "wait");
+        Assert.Equal(6, Dienst.Downloads());
     }
 
     [Fact]

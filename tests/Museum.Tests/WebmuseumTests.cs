@@ -58,6 +58,7 @@ public class WebmuseumTests
         Assert.Equal("img/bol_regenten_g.png", Image("1"));
         Assert.Equal("img/bol_bas_k.png", Image("2"));
         Assert.Equal(5, Dienst.Active("lijst(Clone)"));
+        Assert.Equal(5, Dienst.Downloads());
     }
 
     [Fact]
@@ -68,6 +69,7 @@ public class WebmuseumTests
         Dienst.AssertVector(0.6f, 0.45f, 1f, GameObject.Find("1").transform.localScale);
         Dienst.AssertVector(0.45f, 0.6f, 1f, GameObject.Find("2").transform.localScale);
         Dienst.AssertVector(-13.38f, 1.4f, 3.99f, GameObject.Find("1").transform.position);
+        Assert.Equal(3, Dienst.Downloads());
     }
 
     [Fact]
@@ -103,6 +105,9 @@ public class WebmuseumTests
         Assert.Contains("image " + Dienst.Url + "img/vm_polder_g.png 80x60 drawn 1024x682", Engine.Shown);
         Dienst.Run(host, "click OK");
         Assert.Equal(0, webmuseum.menu);
+        // A new zoom frees the last one's image: the hung works and one zoom.
+        Dienst.Run(host, "touch 3", "wait");
+        Assert.Equal(GameObject.Find("AlleWerken").transform.childCount + 1, Dienst.Downloads());
     }
 
     [Fact]
