@@ -215,8 +215,8 @@ public class museum : MonoBehaviour
         float pz = z;
         int draaiing = 0;
         int draaiing2 = 180;
-        float breedteWerk = 1f;
         float hoogteWerk = 1f;
+        float breedteWerk = 1f;
         float werkFactor = 1f;
         float schermFactor = (float)60;
         int muurTeller = 0;
@@ -225,9 +225,9 @@ public class museum : MonoBehaviour
         while (teller <= aantalWerken - 1)
         {
             int basis = teller * velden;
-            breedteWerk = UnityBuiltins.parseFloat(werken[basis + 3].ToString().Replace(",", ".")) / 100f;
-            hoogteWerk = UnityBuiltins.parseFloat(werken[basis + 4].ToString().Replace(",", ".")) / 100f;
-            for (teller2 = 0; !(muurRuimte[muurTeller] >= hoogteWerk + ingesteldAfstand * 2) && teller2 < muurRuimte.Length; )
+            hoogteWerk = UnityBuiltins.parseFloat(werken[basis + 3].ToString().Replace(",", ".")) / 100f;
+            breedteWerk = UnityBuiltins.parseFloat(werken[basis + 4].ToString().Replace(",", ".")) / 100f;
+            for (teller2 = 0; !(muurRuimte[muurTeller] >= breedteWerk + ingesteldAfstand * 2) && teller2 < muurRuimte.Length; )
             {
                 muurTeller += 1;
                 if (muurTeller == muurRuimte.Length)
@@ -240,11 +240,11 @@ public class museum : MonoBehaviour
                 if (muurTeller == 3 || muurTeller == 7)
                 {
                     px = muren[muurTeller][0];
-                    pz = muren[muurTeller][1] + (muren[muurTeller][2] - muurRuimte[muurTeller]) + hoogteWerk / 2 + ingesteldAfstand;
+                    pz = muren[muurTeller][1] + (muren[muurTeller][2] - muurRuimte[muurTeller]) + breedteWerk / 2 + ingesteldAfstand;
                 }
                 else
                 {
-                    px = muren[muurTeller][0] + (muren[muurTeller][2] - muurRuimte[muurTeller]) + hoogteWerk / 2 + ingesteldAfstand;
+                    px = muren[muurTeller][0] + (muren[muurTeller][2] - muurRuimte[muurTeller]) + breedteWerk / 2 + ingesteldAfstand;
                     pz = muren[muurTeller][1];
                 }
                 draaiing2 = (int)muren[muurTeller][3];
@@ -273,16 +273,16 @@ public class museum : MonoBehaviour
                         werken[basis + 3] = schermFactor;
                         werken[basis + 4] = schermFactor / werkFactor;
                     }
-                    breedteWerk = UnityBuiltins.parseFloat(werken[basis + 3].ToString()) / 100f;
-                    hoogteWerk = UnityBuiltins.parseFloat(werken[basis + 4].ToString()) / 100f;
+                    hoogteWerk = UnityBuiltins.parseFloat(werken[basis + 3].ToString()) / 100f;
+                    breedteWerk = UnityBuiltins.parseFloat(werken[basis + 4].ToString()) / 100f;
                 }
                 alleTextures[teller].renderer.material.mainTexture = beeld;
                 alleTextures[teller].transform.Rotate((float)draaiing, (float)draaiing2, (float)0);
                 Vector3 schaal = alleTextures[teller].transform.localScale;
-                schaal.y = breedteWerk;
+                schaal.y = hoogteWerk;
                 alleTextures[teller].transform.localScale = schaal;
                 schaal = alleTextures[teller].transform.localScale;
-                schaal.x = hoogteWerk;
+                schaal.x = breedteWerk;
                 alleTextures[teller].transform.localScale = schaal;
                 alleTextures[teller].SetActive(true);
                 if (tekstInstantie == "3")
@@ -291,10 +291,10 @@ public class museum : MonoBehaviour
                     alleLijsten2[teller].transform.rotation = Quaternion.identity;
                     alleLijsten2[teller].transform.Rotate((float)draaiing, (float)draaiing2, (float)0);
                     schaal = alleLijsten2[teller].transform.localScale;
-                    schaal.y = breedteWerk;
+                    schaal.y = hoogteWerk;
                     alleLijsten2[teller].transform.localScale = schaal;
                     schaal = alleLijsten2[teller].transform.localScale;
-                    schaal.x = hoogteWerk;
+                    schaal.x = breedteWerk;
                     alleLijsten2[teller].transform.localScale = schaal;
                     alleLijsten2[teller].SetActive(true);
                 }
@@ -304,15 +304,15 @@ public class museum : MonoBehaviour
                     alleLijsten[teller].transform.rotation = Quaternion.identity;
                     alleLijsten[teller].transform.Rotate((float)draaiing, (float)draaiing2, (float)0);
                     schaal = alleLijsten[teller].transform.localScale;
-                    schaal.y = breedteWerk;
+                    schaal.y = hoogteWerk;
                     alleLijsten[teller].transform.localScale = schaal;
                     schaal = alleLijsten[teller].transform.localScale;
-                    schaal.x = hoogteWerk;
+                    schaal.x = breedteWerk;
                     alleLijsten[teller].transform.localScale = schaal;
                     alleLijsten[teller].SetActive(true);
                 }
                 geluidBron.PlayOneShot(hamerTik, 0.25f);
-                muurRuimte[muurTeller] = muurRuimte[muurTeller] - (hoogteWerk + ingesteldAfstand);
+                muurRuimte[muurTeller] = muurRuimte[muurTeller] - (breedteWerk + ingesteldAfstand);
                 teller += 1;
                 continue;
             }
