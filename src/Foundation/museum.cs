@@ -171,16 +171,16 @@ public class museum : MonoBehaviour
         status = "Doeken en lijsten voorbereiden...";
         for (int a = 0; a < maximum; a++)
         {
-            alleTextures[a] = UnityEngine.Object.Instantiate(CanvasPrefab) as GameObject;
+            alleTextures[a] = Instantiate(CanvasPrefab) as GameObject;
             alleTextures[a].SetActive(false);
             alleTextures[a].AddComponent("BoxCollider");
             alleTextures[a].AddComponent("PaintingMouseHandler");
-            alleLijsten[a] = UnityEngine.Object.Instantiate(lijst) as GameObject;
+            alleLijsten[a] = Instantiate(lijst) as GameObject;
             alleLijsten[a].SetActive(false);
-            alleLijsten2[a] = UnityEngine.Object.Instantiate(lijst2) as GameObject;
+            alleLijsten2[a] = Instantiate(lijst2) as GameObject;
             alleLijsten2[a].SetActive(false);
         }
-        StartCoroutine_Auto(Ophangen((object)kunstenaar));
+        StartCoroutine_Auto(Ophangen(kunstenaar));
     }
 
     public IEnumerator Ophangen(object startIndex)
@@ -218,7 +218,7 @@ public class museum : MonoBehaviour
         float hoogteWerk = 1f;
         float breedteWerk = 1f;
         float werkFactor = 1f;
-        float schermFactor = (float)60;
+        float schermFactor = 60f;
         int muurTeller = 0;
         int teller = 0;
         int teller2 = 0;
@@ -234,7 +234,7 @@ public class museum : MonoBehaviour
                     muurTeller = 0;
                 teller2 += 1;
             }
-            MonoBehaviour.print("HM: " + muurTeller + " MT: " + teller2);
+            print("HM: " + muurTeller + " MT: " + teller2);
             if (teller2 < muurRuimte.Length)
             {
                 if (muurTeller == 3 || muurTeller == 7)
@@ -277,7 +277,7 @@ public class museum : MonoBehaviour
                     breedteWerk = UnityBuiltins.parseFloat(werken[basis + 4].ToString()) / 100f;
                 }
                 alleTextures[teller].renderer.material.mainTexture = beeld;
-                alleTextures[teller].transform.Rotate((float)draaiing, (float)draaiing2, (float)0);
+                alleTextures[teller].transform.Rotate(draaiing, draaiing2, 0);
                 Vector3 schaal = alleTextures[teller].transform.localScale;
                 schaal.y = hoogteWerk;
                 alleTextures[teller].transform.localScale = schaal;
@@ -289,7 +289,7 @@ public class museum : MonoBehaviour
                 {
                     alleLijsten2[teller].transform.position = new Vector3(px, hoogte, pz);
                     alleLijsten2[teller].transform.rotation = Quaternion.identity;
-                    alleLijsten2[teller].transform.Rotate((float)draaiing, (float)draaiing2, (float)0);
+                    alleLijsten2[teller].transform.Rotate(draaiing, draaiing2, 0);
                     schaal = alleLijsten2[teller].transform.localScale;
                     schaal.y = hoogteWerk;
                     alleLijsten2[teller].transform.localScale = schaal;
@@ -302,7 +302,7 @@ public class museum : MonoBehaviour
                 {
                     alleLijsten[teller].transform.position = new Vector3(px, hoogte, pz);
                     alleLijsten[teller].transform.rotation = Quaternion.identity;
-                    alleLijsten[teller].transform.Rotate((float)draaiing, (float)draaiing2, (float)0);
+                    alleLijsten[teller].transform.Rotate(draaiing, draaiing2, 0);
                     schaal = alleLijsten[teller].transform.localScale;
                     schaal.y = hoogteWerk;
                     alleLijsten[teller].transform.localScale = schaal;
@@ -327,9 +327,9 @@ public class museum : MonoBehaviour
         for (int a = 0; a < maximum; a++)
         {
             if (alleTextures[a].activeSelf)
-                UnityEngine.Object.Destroy(alleTextures[a].renderer.material.mainTexture);
+                Destroy(alleTextures[a].renderer.material.mainTexture);
             alleTextures[a].SetActive(false);
-            UnityEngine.Object.Destroy(alleTextures[a].renderer.material);
+            Destroy(alleTextures[a].renderer.material);
             alleLijsten[a].SetActive(false);
             alleLijsten2[a].SetActive(false);
         }
@@ -343,8 +343,8 @@ public class museum : MonoBehaviour
         int size = Mathf.Min(Screen.width, Screen.height) / 2 - offset;
         int buttonWidth = 80;
         int buttonHeight = 30;
-        GUI.Label(new Rect((float)offset, (float)offset, (float)(Screen.width - 2 * offset), (float)buttonHeight), status);
-        if (GUI.Button(new Rect((float)(Screen.width - buttonWidth - offset), (float)offset, (float)buttonWidth, (float)buttonHeight), "Menu"))
+        GUI.Label(new Rect(offset, offset, Screen.width - 2 * offset, buttonHeight), status);
+        if (GUI.Button(new Rect(Screen.width - buttonWidth - offset, offset, buttonWidth, buttonHeight), "Menu"))
         {
             if (menu > 0)
             {
@@ -361,32 +361,32 @@ public class museum : MonoBehaviour
             return;
         }
         if (menu != 2)
-            GUI.Box(new Rect((float)(width - size), (float)(height - size), (float)(size * 2), (float)(size * 2)), string.Empty);
-        if (menu != 2 && GUI.Button(new Rect((float)(width + size - buttonWidth - offset), (float)(height - buttonHeight), (float)buttonWidth, (float)buttonHeight), new GUIContent(knopTekst[taal][0])))
+            GUI.Box(new Rect(width - size, height - size, size * 2, size * 2), string.Empty);
+        if (menu != 2 && GUI.Button(new Rect(width + size - buttonWidth - offset, height - buttonHeight, buttonWidth, buttonHeight), new GUIContent(knopTekst[taal][0])))
         {
             menu = 3;
         }
-        if (menu != 2 && GUI.Button(new Rect((float)(width + size - buttonWidth - offset), (float)(height + offset), (float)buttonWidth, (float)buttonHeight), new GUIContent(knopTekst[taal][1])))
+        if (menu != 2 && GUI.Button(new Rect(width + size - buttonWidth - offset, height + offset, buttonWidth, buttonHeight), new GUIContent(knopTekst[taal][1])))
         {
             menu = 4;
         }
-        if (menu != 2 && GUI.Button(new Rect((float)(width + size - buttonWidth - offset), (float)(height - size + offset), (float)buttonWidth, (float)buttonHeight), VlagNL))
+        if (menu != 2 && GUI.Button(new Rect(width + size - buttonWidth - offset, height - size + offset, buttonWidth, buttonHeight), VlagNL))
         {
             taal = 0;
         }
-        if (menu != 2 && GUI.Button(new Rect((float)(width + size - buttonWidth - offset), (float)(height - size + buttonHeight + 2 * offset), (float)buttonWidth, (float)buttonHeight), VlagUK))
+        if (menu != 2 && GUI.Button(new Rect(width + size - buttonWidth - offset, height - size + buttonHeight + 2 * offset, buttonWidth, buttonHeight), VlagUK))
         {
             taal = 1;
         }
-        if (menu != 2 && GUI.Button(new Rect((float)(width + size - buttonWidth - offset), (float)(height + size - buttonHeight - offset), (float)buttonWidth, (float)buttonHeight), new GUIContent(" OK", Sluiten)))
+        if (menu != 2 && GUI.Button(new Rect(width + size - buttonWidth - offset, height + size - buttonHeight - offset, buttonWidth, buttonHeight), new GUIContent(" OK", Sluiten)))
         {
             menu = 0;
             RenderSettings.ambientLight = licht;
         }
         if (menu == 1)
         {
-            GUILayout.BeginArea(new Rect((float)(width + offset - size), (float)(height + offset - size), (float)(size * 2 - offset * 3 - buttonWidth), (float)(size * 2 - offset * 2)));
-            scrollViewVector = UnityEngine.GUILayout.BeginScrollView(scrollViewVector);
+            GUILayout.BeginArea(new Rect(width + offset - size, height + offset - size, size * 2 - offset * 3 - buttonWidth, size * 2 - offset * 2));
+            scrollViewVector = GUILayout.BeginScrollView(scrollViewVector);
             GUILayout.Label(menuLogo, GUILayout.Width(64f), GUILayout.Height(64f));
             GUI.color = Color.white;
             GUILayout.Label(menuTekst[taal]);
@@ -397,12 +397,12 @@ public class museum : MonoBehaviour
         {
             RenderSettings.ambientLight = donker;
             status = string.Empty;
-            GUI.DrawTexture(new Rect((float)((Screen.width - ZoomX) / 2), (float)((Screen.height - ZoomY) / 2), (float)ZoomX, (float)ZoomY), afbeelding);
+            GUI.DrawTexture(new Rect((Screen.width - ZoomX) / 2, (Screen.height - ZoomY) / 2, ZoomX, ZoomY), afbeelding);
             GUI.color = Color.black;
-            GUI.Label(new Rect((float)(offset + 1), (float)(offset + 1), (float)(Screen.width - 2 * offset), (float)(Screen.height / 2)), titel);
+            GUI.Label(new Rect(offset + 1, offset + 1, Screen.width - 2 * offset, Screen.height / 2), titel);
             GUI.color = Color.white;
-            GUI.Label(new Rect((float)offset, (float)offset, (float)(Screen.width - 2 * offset), (float)(Screen.height / 2)), titel);
-            if (GUI.Button(new Rect((float)(width - buttonWidth / 2), (float)(height + size - buttonHeight), (float)buttonWidth, (float)buttonHeight), new GUIContent(" OK", Sluiten)))
+            GUI.Label(new Rect(offset, offset, Screen.width - 2 * offset, Screen.height / 2), titel);
+            if (GUI.Button(new Rect(width - buttonWidth / 2, height + size - buttonHeight, buttonWidth, buttonHeight), new GUIContent(" OK", Sluiten)))
             {
                 menu = 0;
                 RenderSettings.ambientLight = licht;
@@ -426,7 +426,7 @@ public class museum : MonoBehaviour
                         num = width - buttonWidth / 2;
                         flag = true;
                     }
-                    if (GUI.Button(new Rect((float)num, (float)(offset * (2 + a / 2) + buttonHeight * (a / 2)), (float)buttonWidth, (float)buttonHeight), kunstenaars[a]))
+                    if (GUI.Button(new Rect(num, offset * (2 + a / 2) + buttonHeight * (a / 2), buttonWidth, buttonHeight), kunstenaars[a]))
                     {
                         if (downLoad)
                         {
@@ -436,7 +436,7 @@ public class museum : MonoBehaviour
                         {
                             menu = 0;
                             Weghalen();
-                            StartCoroutine_Auto(Ophangen((object)a));
+                            StartCoroutine_Auto(Ophangen(a));
                         }
                     }
                 }
@@ -455,7 +455,7 @@ public class museum : MonoBehaviour
                         num = width - buttonWidth / 2;
                         flag = true;
                     }
-                    if (GUI.Button(new Rect((float)num, (float)(offset * (2 + b / 2) + buttonHeight * (b / 2)), (float)buttonWidth, (float)buttonHeight), fotos[b]))
+                    if (GUI.Button(new Rect(num, offset * (2 + b / 2) + buttonHeight * (b / 2), buttonWidth, buttonHeight), fotos[b]))
                     {
                         if (downLoad)
                         {
@@ -465,20 +465,20 @@ public class museum : MonoBehaviour
                         {
                             menu = 0;
                             Weghalen();
-                            StartCoroutine_Auto(Ophangen((object)(b + 10)));
+                            StartCoroutine_Auto(Ophangen(b + 10));
                         }
                     }
                 }
             }
         }
         if (menu == 5)
-            GUI.Label(new Rect((float)(width + offset - size), (float)(height + offset - size), (float)(size * 2 - offset * 3 - buttonWidth), (float)(size * 2 - offset * 2)), wachtTekst[taal]);
+            GUI.Label(new Rect(width + offset - size, height + offset - size, size * 2 - offset * 3 - buttonWidth, size * 2 - offset * 2), wachtTekst[taal]);
         if (menu == 6)
         {
-            GUI.Label(new Rect((float)(width - size + offset), (float)(height - size + offset), (float)buttonWidth, (float)buttonHeight), "Exit?");
-            if (GUI.Button(new Rect((float)(width - size + offset), (float)(height + size - offset - buttonHeight), (float)buttonWidth, (float)buttonHeight), "Exit"))
+            GUI.Label(new Rect(width - size + offset, height - size + offset, buttonWidth, buttonHeight), "Exit?");
+            if (GUI.Button(new Rect(width - size + offset, height + size - offset - buttonHeight, buttonWidth, buttonHeight), "Exit"))
                 Application.Quit();
-            if (GUI.Button(new Rect((float)(width - buttonWidth / 2), (float)(height + size - offset - buttonHeight), (float)buttonWidth, (float)buttonHeight), "Cancel"))
+            if (GUI.Button(new Rect(width - buttonWidth / 2, height + size - offset - buttonHeight, buttonWidth, buttonHeight), "Cancel"))
                 menu = 0;
         }
     }
@@ -487,7 +487,7 @@ public class museum : MonoBehaviour
     {
         status = "Start download...";
         WWW www = new WWW(url);
-        yield return (object)www;
+        yield return www;
         status = "Download OK";
         downloadData = www.text;
     }
@@ -495,10 +495,10 @@ public class museum : MonoBehaviour
     public IEnumerator ToonWerk(object werk)
     {
         if (afbeelding != zandloper)
-            UnityEngine.Object.Destroy(afbeelding);
+            Destroy(afbeelding);
         afbeelding = zandloper;
         int offset = (Convert.ToInt32(werk) - 1) * velden;
-        float werkFactor = UnityBuiltins.parseFloat((werken[offset + 3]).ToString().Replace(",", ".")) / UnityBuiltins.parseFloat((werken[offset + 4]).ToString().Replace(",", "."));
+        float werkFactor = UnityBuiltins.parseFloat(werken[offset + 3].ToString().Replace(",", ".")) / UnityBuiltins.parseFloat(werken[offset + 4].ToString().Replace(",", "."));
         float schermFactor = UnityBuiltins.parseFloat(Screen.height) / UnityBuiltins.parseFloat(Screen.width);
         if (!(werkFactor <= schermFactor))
         {
@@ -510,21 +510,21 @@ public class museum : MonoBehaviour
             ZoomX = Screen.width;
             ZoomY = (int)(Screen.width * werkFactor);
         }
-        int instantie = Convert.ToInt32((werken[offset]));
+        int instantie = Convert.ToInt32(werken[offset]);
         if (instantie == 3)
             titel = "Fototentoonstelling " + fotos[kunstenaar - 10];
         else
             titel = "Schilderijententoonstelling " + kunstenaars[kunstenaar];
-        titel = titel + "\n\n" + (werken[offset + 1]).ToString() + "\n" + (werken[offset + 2]).ToString() + "\n" + (werken[offset + 7]).ToString() + "\n" + (werken[offset + 3]).ToString() + " x " + (werken[offset + 4]).ToString() + " cm.\n" + dataSets[instantie - 1];
+        titel = titel + "\n\n" + werken[offset + 1].ToString() + "\n" + werken[offset + 2].ToString() + "\n" + werken[offset + 7].ToString() + "\n" + werken[offset + 3].ToString() + " x " + werken[offset + 4].ToString() + " cm.\n" + dataSets[instantie - 1];
         menu = 2;
         if (instantie == 1)
-            fotoURL = (werken[offset + 6]).ToString();
+            fotoURL = werken[offset + 6].ToString();
         else if (instantie == 2)
-            fotoURL = adamURL2 + (werken[offset + 6]).ToString();
+            fotoURL = adamURL2 + werken[offset + 6].ToString();
         else if (instantie == 3)
-            fotoURL = (werken[offset + 6]).ToString();
+            fotoURL = werken[offset + 6].ToString();
         WWW www = new WWW(fotoURL);
-        yield return (object)www;
+        yield return www;
         afbeelding = www.textureNonReadable;
     }
 
