@@ -337,8 +337,8 @@ public class museum : MonoBehaviour
 
     public void OnGUI()
     {
-        int width = Screen.width / 2;
-        int height = Screen.height / 2;
+        int xM = Screen.width / 2;
+        int yM = Screen.height / 2;
         int offset = 8;
         int size = Mathf.Min(Screen.width, Screen.height) / 2 - offset;
         int buttonWidth = 80;
@@ -361,31 +361,31 @@ public class museum : MonoBehaviour
             return;
         }
         if (menu != 2)
-            GUI.Box(new Rect(width - size, height - size, size * 2, size * 2), string.Empty);
-        if (menu != 2 && GUI.Button(new Rect(width + size - buttonWidth - offset, height - buttonHeight, buttonWidth, buttonHeight), new GUIContent(knopTekst[taal][0])))
+            GUI.Box(new Rect(xM - size, yM - size, size * 2, size * 2), string.Empty);
+        if (menu != 2 && GUI.Button(new Rect(xM + size - buttonWidth - offset, yM - buttonHeight, buttonWidth, buttonHeight), new GUIContent(knopTekst[taal][0])))
         {
             menu = 3;
         }
-        if (menu != 2 && GUI.Button(new Rect(width + size - buttonWidth - offset, height + offset, buttonWidth, buttonHeight), new GUIContent(knopTekst[taal][1])))
+        if (menu != 2 && GUI.Button(new Rect(xM + size - buttonWidth - offset, yM + offset, buttonWidth, buttonHeight), new GUIContent(knopTekst[taal][1])))
         {
             menu = 4;
         }
-        if (menu != 2 && GUI.Button(new Rect(width + size - buttonWidth - offset, height - size + offset, buttonWidth, buttonHeight), VlagNL))
+        if (menu != 2 && GUI.Button(new Rect(xM + size - buttonWidth - offset, yM - size + offset, buttonWidth, buttonHeight), VlagNL))
         {
             taal = 0;
         }
-        if (menu != 2 && GUI.Button(new Rect(width + size - buttonWidth - offset, height - size + buttonHeight + 2 * offset, buttonWidth, buttonHeight), VlagUK))
+        if (menu != 2 && GUI.Button(new Rect(xM + size - buttonWidth - offset, yM - size + buttonHeight + 2 * offset, buttonWidth, buttonHeight), VlagUK))
         {
             taal = 1;
         }
-        if (menu != 2 && GUI.Button(new Rect(width + size - buttonWidth - offset, height + size - buttonHeight - offset, buttonWidth, buttonHeight), new GUIContent(" OK", Sluiten)))
+        if (menu != 2 && GUI.Button(new Rect(xM + size - buttonWidth - offset, yM + size - buttonHeight - offset, buttonWidth, buttonHeight), new GUIContent(" OK", Sluiten)))
         {
             menu = 0;
             RenderSettings.ambientLight = licht;
         }
         if (menu == 1)
         {
-            GUILayout.BeginArea(new Rect(width + offset - size, height + offset - size, size * 2 - offset * 3 - buttonWidth, size * 2 - offset * 2));
+            GUILayout.BeginArea(new Rect(xM + offset - size, yM + offset - size, size * 2 - offset * 3 - buttonWidth, size * 2 - offset * 2));
             scrollViewVector = GUILayout.BeginScrollView(scrollViewVector);
             GUILayout.Label(menuLogo, GUILayout.Width(64f), GUILayout.Height(64f));
             GUI.color = Color.white;
@@ -402,7 +402,7 @@ public class museum : MonoBehaviour
             GUI.Label(new Rect(offset + 1, offset + 1, Screen.width - 2 * offset, Screen.height / 2), titel);
             GUI.color = Color.white;
             GUI.Label(new Rect(offset, offset, Screen.width - 2 * offset, Screen.height / 2), titel);
-            if (GUI.Button(new Rect(width - buttonWidth / 2, height + size - buttonHeight, buttonWidth, buttonHeight), new GUIContent(" OK", Sluiten)))
+            if (GUI.Button(new Rect(xM - buttonWidth / 2, yM + size - buttonHeight, buttonWidth, buttonHeight), new GUIContent(" OK", Sluiten)))
             {
                 menu = 0;
                 RenderSettings.ambientLight = licht;
@@ -410,23 +410,23 @@ public class museum : MonoBehaviour
         }
         else if (menu == 3 || menu == 4)
         {
-            bool flag = true;
-            int num = 0;
+            bool invus = true;
+            int invX = 0;
             if (menu == 3)
             {
                 for (int a = 0; a < kunstenaars.Length; a++)
                 {
-                    if (flag)
+                    if (invus)
                     {
-                        num = width - size + offset;
-                        flag = false;
+                        invX = xM - size + offset;
+                        invus = false;
                     }
                     else
                     {
-                        num = width - buttonWidth / 2;
-                        flag = true;
+                        invX = xM - buttonWidth / 2;
+                        invus = true;
                     }
-                    if (GUI.Button(new Rect(num, offset * (2 + a / 2) + buttonHeight * (a / 2), buttonWidth, buttonHeight), kunstenaars[a]))
+                    if (GUI.Button(new Rect(invX, offset * (2 + a / 2) + buttonHeight * (a / 2), buttonWidth, buttonHeight), kunstenaars[a]))
                     {
                         if (downLoad)
                         {
@@ -445,17 +445,17 @@ public class museum : MonoBehaviour
             {
                 for (int b = 0; b < fotos.Length; b++)
                 {
-                    if (flag)
+                    if (invus)
                     {
-                        num = width - size + offset;
-                        flag = false;
+                        invX = xM - size + offset;
+                        invus = false;
                     }
                     else
                     {
-                        num = width - buttonWidth / 2;
-                        flag = true;
+                        invX = xM - buttonWidth / 2;
+                        invus = true;
                     }
-                    if (GUI.Button(new Rect(num, offset * (2 + b / 2) + buttonHeight * (b / 2), buttonWidth, buttonHeight), fotos[b]))
+                    if (GUI.Button(new Rect(invX, offset * (2 + b / 2) + buttonHeight * (b / 2), buttonWidth, buttonHeight), fotos[b]))
                     {
                         if (downLoad)
                         {
@@ -472,13 +472,13 @@ public class museum : MonoBehaviour
             }
         }
         if (menu == 5)
-            GUI.Label(new Rect(width + offset - size, height + offset - size, size * 2 - offset * 3 - buttonWidth, size * 2 - offset * 2), wachtTekst[taal]);
+            GUI.Label(new Rect(xM + offset - size, yM + offset - size, size * 2 - offset * 3 - buttonWidth, size * 2 - offset * 2), wachtTekst[taal]);
         if (menu == 6)
         {
-            GUI.Label(new Rect(width - size + offset, height - size + offset, buttonWidth, buttonHeight), "Exit?");
-            if (GUI.Button(new Rect(width - size + offset, height + size - offset - buttonHeight, buttonWidth, buttonHeight), "Exit"))
+            GUI.Label(new Rect(xM - size + offset, yM - size + offset, buttonWidth, buttonHeight), "Exit?");
+            if (GUI.Button(new Rect(xM - size + offset, yM + size - offset - buttonHeight, buttonWidth, buttonHeight), "Exit"))
                 Application.Quit();
-            if (GUI.Button(new Rect(width - buttonWidth / 2, height + size - offset - buttonHeight, buttonWidth, buttonHeight), "Cancel"))
+            if (GUI.Button(new Rect(xM - buttonWidth / 2, yM + size - offset - buttonHeight, buttonWidth, buttonHeight), "Cancel"))
                 menu = 0;
         }
     }
