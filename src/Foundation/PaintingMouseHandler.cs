@@ -5,8 +5,6 @@ using UnityScript.Lang;
 [Serializable]
 public class PaintingMouseHandler : MonoBehaviour
 {
-    public PaintingMouseHandler() { }
-
     public void OnMouseEnter()
     {
         renderer.material.SetColor("_Color", Color.white);
@@ -21,9 +19,9 @@ public class PaintingMouseHandler : MonoBehaviour
     {
         if (museum.menu == 0)
         {
-            int num = UnityBuiltins.parseInt(transform.name);
-            museum museumScript = (museum)UnityEngine.Object.FindObjectOfType(typeof(museum));
-            StartCoroutine_Auto(museumScript.ToonWerk(num));
+            int werk = UnityBuiltins.parseInt(transform.name);
+            museum museumScript = (museum)FindObjectOfType(typeof(museum));
+            StartCoroutine_Auto(museumScript.ToonWerk(werk));
         }
     }
 }

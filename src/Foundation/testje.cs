@@ -4,15 +4,13 @@ using UnityEngine;
 [Serializable]
 public class testje : MonoBehaviour
 {
-    public testje() { }
-
     public void OnTriggerEnter()
     {
-        UnityEngine.MonoBehaviour.print("Hallo");
+        print("Hallo");
     }
 
     public void OnTriggerExit()
     {
-        UnityEngine.MonoBehaviour.print("Dag");
+        print("Dag");
     }
 }
