@@ -304,14 +304,14 @@ public class webmuseum : MonoBehaviour
                 doek2.AddComponent("klik");
             doek2.name = (a + 1).ToString();
 
-            aSoort = ((string)werken[aan]).ToString();
+            aSoort = (string)werken[aan];
             int soort = System.Convert.ToInt32(werken[aan]);
             if ((werkBreedte > maxHout) || (werkHoogte > maxHout))
-                fotoURL = ((string)datasets[(soort - 1) * dataSetVelden + 2]).ToString() + ((string)werken[aan + 6]).ToString();
+                fotoURL = (string)datasets[(soort - 1) * dataSetVelden + 2] + (string)werken[aan + 6];
             // grote afbeelding web-address
 
             else
-                fotoURL = ((string)datasets[(soort - 1) * dataSetVelden + 1]).ToString() + ((string)werken[aan + 5]).ToString();
+                fotoURL = (string)datasets[(soort - 1) * dataSetVelden + 1] + (string)werken[aan + 5];
 
             WWW www = new WWW(fotoURL);
             yield return www;
@@ -341,7 +341,7 @@ public class webmuseum : MonoBehaviour
             doek2.transform.localScale = new Vector3(werkBreedte, doek2.transform.localScale.y, doek2.transform.localScale.z);
             // bepaal de lijstkleur
 
-            lijstTeken = ((string)werken[aan + 9]).ToString();
+            lijstTeken = (string)werken[aan + 9];
             if (lijstTeken != "0")
             {
                 if (lijstTeken == "1")
@@ -665,12 +665,12 @@ public class webmuseum : MonoBehaviour
         else
             titel = knopTekst[taal][0] + ": " + ((Array)schilderijen[taal])[kunstenaar];
 
-        titel = titel + "\n\n" + ((string)werken[offset + 1]).ToString() + "\n" + ((string)werken[offset + 2]).ToString() + "\n" + ((string)werken[offset + 7]).ToString() + "\n" + werken[offset + 3].ToString() + " x " + werken[offset + 4].ToString() + " cm.\n" + datasets[(instantie - 1) * dataSetVelden];
+        titel = titel + "\n\n" + (string)werken[offset + 1] + "\n" + (string)werken[offset + 2] + "\n" + (string)werken[offset + 7] + "\n" + werken[offset + 3].ToString() + " x " + werken[offset + 4].ToString() + " cm.\n" + datasets[(instantie - 1) * dataSetVelden];
         menu = 2;
-        fotoURL = ((string)datasets[(instantie - 1) * dataSetVelden + 2]).ToString() + ((string)werken[offset + 6]).ToString();
+        fotoURL = (string)datasets[(instantie - 1) * dataSetVelden + 2] + (string)werken[offset + 6];
         // grote afbeelding web-address
 
-        WWW www = (new WWW(fotoURL));
+        WWW www = new WWW(fotoURL);
         yield return www;	// Wacht tot de download klaar is...
 
         afbeelding = www.texture;
@@ -703,18 +703,18 @@ public class webmuseum : MonoBehaviour
             }
             int offset = (Convert.ToInt32(werk) - 1) * velden;
             int instantie = System.Convert.ToInt32(werken[offset]);
-            fotoURL = ((string)datasets[(instantie - 1) * dataSetVelden + 1]).ToString() + ((string)werken[offset + 5]).ToString();
-            WWW www = (new WWW(fotoURL));
+            fotoURL = (string)datasets[(instantie - 1) * dataSetVelden + 1] + (string)werken[offset + 5];
+            WWW www = new WWW(fotoURL);
             yield return www;
             P1.renderer.material.mainTexture = www.texture;
 
             WWW www2;
             if (instantie == 3)
-                www2 = (new WWW(domeinURL + "fototekst.php?z=" + werken[offset + 8]));
+                www2 = new WWW(domeinURL + "fototekst.php?z=" + werken[offset + 8]);
             else if (instantie == 4)
-                www2 = (new WWW(domeinURL + "catalogus.php?z=" + werken[offset + 8]));
+                www2 = new WWW(domeinURL + "catalogus.php?z=" + werken[offset + 8]);
             else
-                www2 = (new WWW(domeinURL + "tekst.php?z=" + werken[offset + 8]));
+                www2 = new WWW(domeinURL + "tekst.php?z=" + werken[offset + 8]);
             // De tekst
 
             yield return www2;
