@@ -949,9 +949,7 @@ public class webmuseum : MonoBehaviour
             {
                 // Middelste toets
 
-                Component ovrManager = OVRCameraController.GetComponent("OVRManager");
-                object display = ovrManager.GetType().GetProperty("display").GetValue(ovrManager, null);
-                display.GetType().GetMethod("RecenterPose").Invoke(display, null);
+                OVRCameraController.GetComponent<OVRManager>().display.RecenterPose();
             }
         }
         else
